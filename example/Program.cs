@@ -44,7 +44,6 @@ public static class Program
         BuyTimePopup buyTime = MonoSingleton<PopupSystem>.instance.CreatePopup<BuyTimePopup>("BuyTime");
         buyTime.Init(true, "race");
         MonoSingleton<PopupSystem>.instance.Push(buyTime);
-        Frame();
         Step("race time ran out: time shop with the store's prices");
         Tap("BuyTime", "OnClickBuyPackage2");
         Step("pack 2 tapped: the store answers unpaid");
