@@ -98,7 +98,10 @@ if (Application.platform == RuntimePlatform.Android)
     }    
     public static void ExitReq()
     {      
+		if (Application.platform == RuntimePlatform.Android)
+		{
 		androidInterface.CallStatic("exit", curActivity, ComponentName);
+		}
     }
 	
 	public static void Telpgone()
@@ -501,7 +504,7 @@ if (Application.platform == RuntimePlatform.Android)
 	fullminentecs=ts.Minutes;
 	fullseconds=ts.Seconds;
 	double fmm=ts2.Subtract(ts1).TotalMinutes;
-	int fmminteger=System.Convert.ToInt32(fmm/6);
+	int fmminteger=(int)(fmm/6);
 	if(fmminteger>=1){
 	if(PlayerPrefs.GetInt("TiLiNeed")<20){
 	PlayerPrefs.SetInt("TiLiNeed",PlayerPrefs.GetInt("TiLiNeed")+fmminteger>20?20:PlayerPrefs.GetInt("TiLiNeed")+fmminteger);

@@ -73,9 +73,9 @@ public class RecvAndroidMessageTests : SceneTest
         Assert.Equal(20, PlayerPrefs.GetInt("TiLiNeed"));
         Assert.Equal(0, PlayerPrefs.GetInt("addvalue"));
 
-        Regenerate(5, 1, 1);
+        Regenerate(5, 1, 4);
         Assert.Equal(5, PlayerPrefs.GetInt("TiLiNeed"));
-        Assert.Equal(1, RecvAndroidMessage.fullminentecs);
+        Assert.Equal(4, RecvAndroidMessage.fullminentecs);
     }
 
     private static void Regenerate(int stamina, int addvalue, int minutesPast)
