@@ -494,20 +494,17 @@ if (Application.platform == RuntimePlatform.Android)
 	if(!PlayerPrefs.HasKey("time_tili")){
 	PlayerPrefs.SetString("time_tili",System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 	}
-	string cutime=PlayerPrefs.GetString("time_tili");
-	string nightime=System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-	DateTime nowDT = System.Convert.ToDateTime(cutime);
-	DateTime newDT = System.Convert.ToDateTime(nightime);
-	TimeSpan ts1 = new TimeSpan(nowDT.Ticks);
-	TimeSpan ts2 = new TimeSpan(newDT.Ticks);
-	TimeSpan ts = newDT - nowDT;
-	fullminentecs=ts.Minutes;
+	string savedtime=PlayerPrefs.GetString("time_tili");
+	string nowtime=System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+	DateTime savedDT = System.Convert.ToDateTime(savedtime);
+	DateTime nowDT = System.Convert.ToDateTime(nowtime);
+	TimeSpan ts = nowDT - savedDT;
+	fullminutes=ts.Minutes;
 	fullseconds=ts.Seconds;
-	double fmm=ts2.Subtract(ts1).TotalMinutes;
-	int fmminteger=(int)(fmm/6);
-	if(fmminteger>=1){
+	int addtili=(int)(ts.TotalMinutes/6);
+	if(addtili>=1){
 	if(PlayerPrefs.GetInt("TiLiNeed")<20){
-	PlayerPrefs.SetInt("TiLiNeed",PlayerPrefs.GetInt("TiLiNeed")+fmminteger>20?20:PlayerPrefs.GetInt("TiLiNeed")+fmminteger);
+	PlayerPrefs.SetInt("TiLiNeed",PlayerPrefs.GetInt("TiLiNeed")+addtili>20?20:PlayerPrefs.GetInt("TiLiNeed")+addtili);
 	PlayerPrefs.DeleteKey("time_tili");
 	PlayerPrefs.SetInt("addvalue",PlayerPrefs.GetInt("addvalue")-1);
 	if(PlayerPrefs.GetInt("TiLiNeed")==20){
@@ -520,11 +517,11 @@ if (Application.platform == RuntimePlatform.Android)
 	}
 	
 	}else{
-	fullminentecs=2;
+	fullminutes=2;
 	fullseconds=60;
 	}
 	
 	}
 	  public static int fullseconds=0;
-	  public static int fullminentecs=0;
+	  public static int fullminutes=0;
 }

@@ -75,7 +75,7 @@ public class RecvAndroidMessageTests : SceneTest
 
         Regenerate(5, 1, 4);
         Assert.Equal(5, PlayerPrefs.GetInt("TiLiNeed"));
-        Assert.Equal(4, RecvAndroidMessage.fullminentecs);
+        Assert.Equal(4, RecvAndroidMessage.fullminutes);
     }
 
     private static void Regenerate(int stamina, int addvalue, int minutesPast)
