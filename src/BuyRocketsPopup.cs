@@ -323,7 +323,7 @@ public class BuyRocketsPopup : Popup
 
     private void OnClickTel()
     {
-        RecvAndroidMessage.Telpgone();
+        RecvAndroidMessage.TelPhone();
     }
     private void OnClickTiLiNeed()
     {

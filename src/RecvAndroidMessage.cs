@@ -104,11 +104,11 @@ if (Application.platform == RuntimePlatform.Android)
 		}
     }
 	
-	public static void Telpgone()
+	public static void TelPhone()
     {		
 		if (Application.platform == RuntimePlatform.Android)
 		{
-		Debug.Log ("_____________" +" Telpgone");
+		Debug.Log ("_____________" +" TelPhone");
 		androidInterface.CallStatic("TelPhone", curActivity);
 		}
     }
