@@ -284,7 +284,7 @@ if (Application.platform == RuntimePlatform.Android)
     {
         Debug.Log ("_____________________ " + "OnCallback key="+key);
        time=DateTime.Now.ToString("yyyyMMddHHmmss");
-		var popupList = FindObjectOfType<Pits>();
+		var pits = FindObjectOfType<Pits>();
 		AchievementSystem achievementSystem = MonoSingleton<AchievementSystem>.instance;
 		Achievements.Achievement achievement;
 		Purchases purchases=MonoSingleton<Purchases>.instance;
@@ -297,9 +297,9 @@ if (Application.platform == RuntimePlatform.Android)
 				MonoSingleton<Purchases>.instance.Save();
 				achievement = achievementSystem.GetAchievement("bike"+productnumber);
                 achievement.Unlock(Achievements.DisplayMode.Notification); 
-				  if (popupList != null){
+				  if (pits != null){
                         for (var i = 0; i < 8; i++)
-                            popupList.RefreshBikeItem( i);
+                            pits.RefreshBikeItem( i);
                     }
 				if (Application.platform == RuntimePlatform.Android)
 		{
@@ -311,9 +311,9 @@ if (Application.platform == RuntimePlatform.Android)
 				MonoSingleton<Purchases>.instance.Save();
 				achievement = achievementSystem.GetAchievement("bike"+productnumber);
                 achievement.Unlock(Achievements.DisplayMode.Notification); 
-				  if (popupList != null){
+				  if (pits != null){
                         for (var i = 0; i < 8; i++)
-                            popupList.RefreshBikeItem( i);
+                            pits.RefreshBikeItem( i);
                     }
 				if (Application.platform == RuntimePlatform.Android)
 		{
@@ -325,9 +325,9 @@ if (Application.platform == RuntimePlatform.Android)
 				MonoSingleton<Purchases>.instance.Save();
 				achievement = achievementSystem.GetAchievement("bike"+productnumber);
                 achievement.Unlock(Achievements.DisplayMode.Notification); 
-				  if (popupList != null){
+				  if (pits != null){
                         for (var i = 0; i < 8; i++)
-                            popupList.RefreshBikeItem( i);
+                            pits.RefreshBikeItem( i);
                     }
 				if (Application.platform == RuntimePlatform.Android)
 		{
@@ -339,9 +339,9 @@ if (Application.platform == RuntimePlatform.Android)
 				MonoSingleton<Purchases>.instance.Save();
 				achievement = achievementSystem.GetAchievement("bike"+productnumber);
                 achievement.Unlock(Achievements.DisplayMode.Notification); 
-				  if (popupList != null){
+				  if (pits != null){
                         for (var i = 0; i < 8; i++)
-                            popupList.RefreshBikeItem( i);
+                            pits.RefreshBikeItem( i);
                     }
 				if (Application.platform == RuntimePlatform.Android)
 		{
@@ -378,8 +378,7 @@ if (Application.platform == RuntimePlatform.Android)
 				break; 
 		case 12:	
 				PlayerPrefs.SetInt("C-GoldenBikeFrame",1);
-			    GoldenFrameUnlock support = new GoldenFrameUnlock();
-            	support.addAchievement();
+			    new GoldenFrameUnlock().addAchievement();
 				if (Application.platform == RuntimePlatform.Android)
 		{
 				androidInterface.CallStatic("PaysuccessLogEvent",time,"GoldFrame_PaySuccess",8,0);
@@ -387,8 +386,7 @@ if (Application.platform == RuntimePlatform.Android)
 				break;	
 		case 13:	
 				PlayerPrefs.SetInt("E-RedBullHelmet",1);
-			    JamDivisionUpdate support1 = new JamDivisionUpdate();
-            	support1.addbullhelme();
+			    new JamDivisionUpdate().addbullhelme();
 				if (Application.platform == RuntimePlatform.Android)
 		{
 				androidInterface.CallStatic("PaysuccessLogEvent",time,"NMWTK_PaySuccess",16,0);
@@ -402,9 +400,9 @@ if (Application.platform == RuntimePlatform.Android)
 				MonoSingleton<Purchases>.instance.Save();
 				achievement = achievementSystem.GetAchievement("bike"+6);
                 achievement.Unlock(Achievements.DisplayMode.Notification); 
-				  if (popupList != null){
+				  if (pits != null){
                         for (var i = 0; i < 8; i++)
-                            popupList.RefreshBikeItem( i);
+                            pits.RefreshBikeItem( i);
                     }
 				if (Application.platform == RuntimePlatform.Android)
 		{
@@ -415,16 +413,15 @@ if (Application.platform == RuntimePlatform.Android)
 		case 15:	
 				PlayerPrefs.SetInt("29RMBGIFTSuccess",1);
 				PlayerPrefs.SetInt("E-RedBullHelmet",1);
-				JamDivisionUpdate support2 = new JamDivisionUpdate();
-            	support2.addbullhelme();
+				new JamDivisionUpdate().addbullhelme();
 				MonoSingleton<Purchases>.instance.AddRocket(999);
 				MonoSingleton<Purchases>.instance.PurchaseBike(7);
 				MonoSingleton<Purchases>.instance.Save();
 				achievement = achievementSystem.GetAchievement("bike"+7);
                 achievement.Unlock(Achievements.DisplayMode.Notification); 
-				  if (popupList != null){
+				  if (pits != null){
                         for (var i = 0; i < 8; i++)
-                            popupList.RefreshBikeItem( i);
+                            pits.RefreshBikeItem( i);
                     }
 				if (Application.platform == RuntimePlatform.Android)
 		{
@@ -480,8 +477,7 @@ if (Application.platform == RuntimePlatform.Android)
 		{androidInterface.CallStatic("PaysuccessLogEvent",time,"Gift(1)_PaySuccess",1,33);}
 				break;
 		case 24:
-				TweenFlipCARDS support3 = new TweenFlipCARDS();
-            	support3.addwingift();
+				new TweenFlipCARDS().addwingift();
 				if (Application.platform == RuntimePlatform.Android)
 				{androidInterface.CallStatic("PaysuccessLogEvent",time,"FPGift_PaySuccess",19,0);}
 				break;
