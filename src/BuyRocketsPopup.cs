@@ -299,17 +299,17 @@ public class BuyRocketsPopup : Popup
     }
 
     /// <summary>
-    /// Shows daily-reward panel aa only while today's reward is unclaimed.
+    /// Shows daily-reward panel day only while today's reward is unclaimed.
     /// </summary>
-    public void Initpopups(int aa)                 ///刷新活动提示框
+    public void Initpopups(int day)                 ///刷新活动提示框
     {
         Debug.Log("---------------length=" + Packages.Length);
-        if (PlayerPrefs.GetInt("Todaygetsuccess") == 0 && Packages.Length >= aa)                   //是否当天登陆
+        if (PlayerPrefs.GetInt("Todaygetsuccess") == 0 && Packages.Length >= day)                   //是否当天登陆
         {
-            Packages[aa].SetActive(true);
+            Packages[day].SetActive(true);
         }
-        // Reads Packages[aa] whatever the flag is, so aa must be a valid index in Packages.
-        Debug.Log("------------------Initpopups aa=" + aa + "-----------------------------Packages_1 [aa].name=" + Packages[aa].name + "-------------------------- length=" + Packages.Length);
+        // Reads Packages[day] whatever the flag is, so day must be a valid index in Packages.
+        Debug.Log("------------------Initpopups day=" + day + "-----------------------------Packages_1 [day].name=" + Packages[day].name + "-------------------------- length=" + Packages.Length);
     }
 
     public void close_login()
