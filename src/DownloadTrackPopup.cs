@@ -104,6 +104,6 @@ public class DownloadTrackPopup : Popup
 
         // Finished share plus the current track's share. With 4 tracks, 1 done and progress 0.5,
         // this gives 0.25 + 0.125 = 0.375.
-        progressbar.value = ((float)finishedTracks.Count / (float)trackDescriptors.Length) + (downloader.progress / (float)trackDescriptors.Length);
+        progressbar.value = ((float)finishedTracks.Count / trackDescriptors.Length) + (downloader.progress / trackDescriptors.Length);
     }
 }
